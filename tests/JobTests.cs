@@ -37,7 +37,8 @@ public class JobTests : IDisposable
     static void Do(params string[] lines) => Array.ForEach(lines, Program.Run);
     static T Script<T>() => Program.Find("GameManage").GetComponent<T>();
     static Transform Find(string name) => Program.Find(name)?.transform;
-    static Animator Skin() => Find("bodyPos").GetChild(0).GetComponent<Animator>();
+    static Transform Skin() => Find("bodyPos").GetChild(0);
+    static string Animation(Transform t) => t.GetComponent<Animator>().ToString();
     static void StartRun() => Do("click gameManage.game");
 
     [Fact]
@@ -52,7 +53,7 @@ public class JobTests : IDisposable
             Find("Player").Find("body/school").gameObject, Find("Player").Find("Main Camera").gameObject },
             g => Assert.False(g.activeSelf));
         Assert.Equal("char0(Clone)", Skin().gameObject.name);
-        Assert.Equal(0.171f, Skin().transform.localPosition.y, 3);
+        Assert.Equal(0.171f, Skin().localPosition.y, 3);
         Assert.Contains("play music00 on music", Log);
         Assert.Equal(new[] { "使用", "购买", "购买", "购买", "购买", "购买" }, Script<shop>().btn_state.Select(t => t.text));
         Assert.Equal("-1000", Script<shop>().pieceText[1].text);
@@ -109,7 +110,7 @@ public class JobTests : IDisposable
     public void ShopWearsAnOwnedSkinFreeAndSkinFiveStandsLow()
     {
         Do("key Insert", "click shop.buy 5");
-        Assert.Equal(0, Skin().transform.localPosition.y);
+        Assert.Equal(0, Skin().localPosition.y);
         Do("click shop.buy 0");
         Assert.Equal(5000, PlayerPrefs.GetInt("coin"));
         Assert.Equal(0, PlayerPrefs.GetInt("charNum"));
@@ -135,17 +136,17 @@ public class JobTests : IDisposable
         Assert.False(dance.btn_ly.activeSelf || dance.piectText.gameObject.activeSelf);
         Assert.Contains("play music01 on music", Log);
         Do("wait 2.1");
-        Assert.InRange(Skin().GetInteger("dance"), 1, 9);
+        Assert.Matches("dance=[1-9]$", Animation(Skin()));
         Do("click gameManage.exit", "wait 2.1");
-        Assert.Equal(0, Skin().GetInteger("dance"));
+        Assert.EndsWith("dance=0", Animation(Skin()));
         Do("click gameManage.ly", "wait 15");
-        Assert.InRange(Skin().GetInteger("dance"), 1, 9);
+        Assert.Matches("dance=[1-9]$", Animation(Skin()));
         Assert.Equal(6100 + 200, PlayerPrefs.GetInt("coin"));
         Assert.Matches(@"^29m\d+s$", dance.timeShowText.text);
         dance.lyTime = 0;
         Do("wait 0.02");
         Assert.True(dance.btn_ly.activeSelf && dance.piectText.gameObject.activeSelf);
-        Assert.Equal(0, Skin().GetInteger("dance"));
+        Assert.EndsWith("dance=0", Animation(Skin()));
     }
 
     [Fact]
@@ -190,7 +191,7 @@ public class JobTests : IDisposable
     public void RunSpeedsUpToItsMax()
     {
         StartRun();
-        Assert.Equal("run", Skin().state);
+        Assert.StartsWith("animator run", Animation(Skin()));
         Do("wait 1");
         Transform player = Find("Player");
         Assert.InRange(player.position.z, -10.6f, -9.4f);
@@ -209,7 +210,7 @@ public class JobTests : IDisposable
         StartRun();
         Transform body = Find("body");
         Do("press btn_left", "press btn_jump");
-        Assert.Equal("pushL", Skin().state);
+        Assert.StartsWith("animator pushL", Animation(Skin()));
         Do("wait 0.3");
         Assert.True(body.localPosition.x > 1);
         Do("wait 2");
@@ -217,9 +218,9 @@ public class JobTests : IDisposable
         Do("press btn_right", "wait 0.3");
         Assert.True(body.localPosition.x < -1);
         Do("wait 2", "press btn_jump");
-        Assert.Equal("jump", Skin().state);
+        Assert.StartsWith("animator jump", Animation(Skin()));
         Do("wait 1", "press btn_down");
-        Assert.Equal("down", Skin().state);
+        Assert.StartsWith("animator down", Animation(Skin()));
     }
 
     [Fact]
@@ -236,7 +237,7 @@ public class JobTests : IDisposable
         Assert.False(ui.gamesUI.activeSelf);
         Assert.NotNull(Find("FX_zhangai_player"));
         Do("wait 1", "press btn_left");
-        Assert.Equal("hitUp", Skin().state);
+        Assert.StartsWith("animator hitUp", Animation(Skin()));
     }
 
     [Fact]
@@ -247,7 +248,7 @@ public class JobTests : IDisposable
         Assert.True(Script<gameUI>().gamesUI.activeSelf);
         Do("send body OnTriggerEnter zhangaiDown");
         Assert.False(Script<gameUI>().gamesUI.activeSelf);
-        Assert.Equal("hitDown", Skin().state);
+        Assert.StartsWith("animator hitDown", Animation(Skin()));
     }
 
     [Fact]
@@ -269,7 +270,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void ZombieChasesBreaksAndEats()
+    public void ZombieChasesBreaksAndEatsOnce()
     {
         StartRun();
         Script<create>().createEnemyGL = 100;
@@ -279,7 +280,7 @@ public class JobTests : IDisposable
         Do("wait 1");
         Assert.InRange(zombie.position.z - z, 19, 21);
         Do("send zomble OnTriggerEnter zhangaiUp");
-        Assert.Equal("hit", zombie.GetComponent<Animator>().state);
+        Assert.StartsWith("animator hit", Animation(zombie));
         Assert.Equal("10", Find("coinGame").GetComponent<Text>().text);
         Assert.NotNull(Find("FX_zhangaiDestroy"));
         z = zombie.position.z;
@@ -290,20 +291,11 @@ public class JobTests : IDisposable
         Do("wait 1");
         Assert.InRange(zombie.position.z - z, 19, 21);
         Do("send zomble OnTriggerEnter Player");
-        Assert.Equal("eat", zombie.GetComponent<Animator>().state);
+        Assert.StartsWith("animator eat", Animation(zombie));
         Assert.False(Script<gameUI>().gamesUI.activeSelf);
         z = zombie.position.z;
-        Do("wait 1");
+        Do("send zomble OnTriggerEnter Player", "send body OnTriggerEnter zhangaiDown", "wait 3");
         Assert.Equal(z, zombie.position.z);
-    }
-
-    [Fact]
-    public void ZombieCatchesAndCoinsBankOnce()
-    {
-        StartRun();
-        Script<create>().createEnemyGL = 100;
-        Do("wait 4", "send zomble OnTriggerEnter zhangaiUp", "send zomble OnTriggerEnter Player",
-            "send zomble OnTriggerEnter Player", "send body OnTriggerEnter zhangaiDown", "wait 3");
         Assert.Equal(10, PlayerPrefs.GetInt("coin"));
         Assert.Equal(1, Count("play die"));
         Assert.Equal(1, Count("(1001)"));

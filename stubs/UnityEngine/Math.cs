@@ -28,7 +28,7 @@ namespace UnityEngine
         public float y;
         public static Quaternion identity => new Quaternion();
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { y = y };
-        public static Quaternion Inverse(Quaternion q) => new Quaternion { y = -q.y };
+        internal static Quaternion Inverse(Quaternion q) => new Quaternion { y = -q.y };
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { y = a.y + b.y };
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {

@@ -32,7 +32,7 @@ namespace UnityEngine
     /// OnStateEnter on the behaviours put on that state.</summary>
     public class Animator : Behaviour
     {
-        public string state = "";
+        string state = "";
         Dictionary<string, int> integers = new Dictionary<string, int>();
         readonly Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
 
@@ -49,15 +49,15 @@ namespace UnityEngine
                 foreach (StateMachineBehaviour b in list) b.OnStateEnter(this, new AnimatorStateInfo(), 0);
         }
         public void SetInteger(string name, int value) => integers[name] = value;
-        public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
         internal override Component Copy()
         {
             var a = (Animator)base.Copy();
             a.integers = new Dictionary<string, int>(integers);
             return a;
         }
+        /// <summary>What show prints: "animator [off] state name=value ...".</summary>
         public override string ToString() =>
-            "animator" + (enabled ? " " : " off ") + state + string.Concat(integers.Select(p => " " + p.Key + "=" + p.Value));
+            "animator" + (enabled ? "" : " off") + " " + state + string.Concat(integers.Select(p => " " + p.Key + "=" + p.Value));
     }
 
     public struct AnimatorStateInfo { }

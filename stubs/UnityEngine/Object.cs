@@ -40,7 +40,7 @@ namespace UnityEngine
                 Add((Component)Activator.CreateInstance(t));
             Host.objects.Add(this);
         }
-        public bool activeInHierarchy =>
+        internal bool activeInHierarchy =>
             activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
         public T AddComponent<T>() where T : Component => (T)Add((Component)Activator.CreateInstance(typeof(T)));
@@ -105,7 +105,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 localPosition;
-        public Quaternion localRotation;
+        internal Quaternion localRotation;
         internal List<Transform> children = new List<Transform>();
         public Transform parent { get; private set; }
 
