@@ -137,7 +137,6 @@ namespace UnityEngine
                 foreach (GameObject g in objects)
                     if (!Root(g).kept) Kill(g);
                 building = true;
-                objects.RemoveAll(g => g.destroyed);
                 scenes[scene]();
                 building = false;
                 AwakeNew();

@@ -43,12 +43,16 @@ namespace UnityEngine
         internal bool activeInHierarchy =>
             activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
-        public T AddComponent<T>() where T : Component => (T)Add((Component)Activator.CreateInstance(typeof(T)));
+        public T AddComponent<T>() where T : Component
+        {
+            var c = (T)Add((Component)Activator.CreateInstance(typeof(T)));
+            if (!Host.building) Host.AwakeNew();
+            return c;
+        }
         internal Component Add(Component c)
         {
             c.gameObject = this;
             components.Add(c);
-            if (!Host.building) Host.AwakeNew();
             return c;
         }
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
