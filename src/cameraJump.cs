@@ -32,6 +32,8 @@ public class cameraJump : MonoBehaviour {
     public void stop()
     {
         beginDO = false;
+        camera.fieldOfView = cameraCountTemp;
+        velocity = 0;
     }
 	// Update is called once per frame
 	void Update () {

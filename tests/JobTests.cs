@@ -361,7 +361,9 @@ public class JobTests : IDisposable
         Assert.Equal(45, cam.fieldOfView, 1);
         Do("beat 0", "wait 2");
         Assert.Equal(60, cam.fieldOfView, 1);
-        Do("click cameraJump.stop", "beat 1.5", "wait 1");
+        Do("beat 1.5", "wait 2", "click cameraJump.stop");
+        Assert.Equal(60, cam.fieldOfView, 1);
+        Do("wait 1");
         Assert.Equal(60, cam.fieldOfView, 1);
     }
 
