@@ -123,11 +123,11 @@ public class SDKManager : MonoBehaviour
     }
     public void showAd(int ID = 0)
     {
-        string ppp = ao.Call<string>("getChannel");
+        string channel = ao.Call<string>("getChannel");
 
 
         // The channel string is compared in lower case, unlike symbol.
-        switch (ppp)
+        switch (channel)
         {
             case "oppo":
 

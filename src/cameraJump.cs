@@ -41,9 +41,7 @@ public class cameraJump : MonoBehaviour {
         {
             return;
         }
-        float b = Mathf.SmoothDamp(camera.fieldOfView, cameraCount, ref velocity, smoothTime);
-
-        camera.fieldOfView = b;
+        camera.fieldOfView = Mathf.SmoothDamp(camera.fieldOfView, cameraCount, ref velocity, smoothTime);
     }
     void FixedUpdate()
     {

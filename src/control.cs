@@ -150,8 +150,7 @@ public class control : MonoBehaviour {
         // gameOverDO is set two seconds later.
         body.SetParent(null);
         StartCoroutine("waitGameOverUI");
-        gameUI a = GetComponent<gameUI>();
-        a.gameOver();
+        GetComponent<gameUI>().gameOver();
     }
     IEnumerator waitGameOverUI()
     {
@@ -168,8 +167,8 @@ public class control : MonoBehaviour {
             return;
         }
         player.Translate(Vector3.forward * Time.deltaTime * speed);
-        float a = Mathf.SmoothDamp(body.localPosition.x, pushDistTemp, ref velocity, smoothTime);
-        body.localPosition = new Vector3(a, body.localPosition.y, body.localPosition.z);
+        float bodyX = Mathf.SmoothDamp(body.localPosition.x, pushDistTemp, ref velocity, smoothTime);
+        body.localPosition = new Vector3(bodyX, body.localPosition.y, body.localPosition.z);
         // Once the body is within 0.1 of the target, the target drops to 0 and the body eases
         // back.
         if (Mathf.Abs(pushDistTemp - body.localPosition.x) < 0.1f)

@@ -21,13 +21,13 @@ public class create : MonoBehaviour {
 	// Use this for initialization
 	void Start() {
         Environment = GameObject.FindGameObjectWithTag("Environment").transform;
-        // E.g. beginCreateDist 50 and length 9 give a = 5, so tiles go at 9, 18, 27 and 36 along
-        // forward.
-        float a = Mathf.Floor(beginCreateDist / lenghtGroud);
-        for (int i = 1; i < a; i++)
+        // E.g. beginCreateDist 50 and length 9 give tileCount = 5, so tiles go at 9, 18, 27 and 36
+        // along forward.
+        float tileCount = Mathf.Floor(beginCreateDist / lenghtGroud);
+        for (int i = 1; i < tileCount; i++)
         {
-            GameObject aa = Instantiate(groudObj[Random.Range(0, groudObj.Length)], new Vector3(0, 0, i * lenghtGroud * forward), Quaternion.identity);
-            aa.transform.SetParent(Environment);
+            GameObject tile = Instantiate(groudObj[Random.Range(0, groudObj.Length)], new Vector3(0, 0, i * lenghtGroud * forward), Quaternion.identity);
+            tile.transform.SetParent(Environment);
         }
         player = GameObject.FindGameObjectWithTag("Player").transform;
         playerPosZ = lenghtGroud;
@@ -38,9 +38,9 @@ public class create : MonoBehaviour {
         {
             // Places the tile ahead of the player, snapped to the grid. E.g. player at 10, 50 and
             // 9: floor((10 + 36) / 9) * 9 = 45.
-            float aa = Mathf.Floor((player.position.z * forward+Mathf.Floor((beginCreateDist-lenghtGroud)/lenghtGroud) * lenghtGroud) / lenghtGroud) * lenghtGroud;
-            GameObject a = Instantiate(groudObj[Random.Range(0, groudObj.Length)], new Vector3(0, 0, aa * forward), Quaternion.identity);
-            a.transform.SetParent(Environment);
+            float tileDist = Mathf.Floor((player.position.z * forward+Mathf.Floor((beginCreateDist-lenghtGroud)/lenghtGroud) * lenghtGroud) / lenghtGroud) * lenghtGroud;
+            GameObject tile = Instantiate(groudObj[Random.Range(0, groudObj.Length)], new Vector3(0, 0, tileDist * forward), Quaternion.identity);
+            tile.transform.SetParent(Environment);
             // The next trigger is the next tile boundary past the player. E.g. floor((10 + 9) / 9)
             // * 9 = 18.
             playerPosZ = Mathf.Floor((player.position.z * forward + lenghtGroud) / lenghtGroud) * lenghtGroud;
@@ -51,12 +51,12 @@ public class create : MonoBehaviour {
             {
                 if (Random.Range(0, 100) < createEnemyGL && enemyObj[0])
                 {
-                    GameObject b = Instantiate(enemyObj[Random.Range(0, enemyObj.Length)], new Vector3(0, 0, aa * forward), Quaternion.identity);
+                    GameObject enemy = Instantiate(enemyObj[Random.Range(0, enemyObj.Length)], new Vector3(0, 0, tileDist * forward), Quaternion.identity);
                     // With forward = -1, this holds only for enemies placed less than TSdist from
                     // the origin.
-                    if (b.transform.position.z > TSdist * forward)
+                    if (enemy.transform.position.z > TSdist * forward)
                     {
-                        b.transform.Find("TS").gameObject.SetActive(true);
+                        enemy.transform.Find("TS").gameObject.SetActive(true);
                     }
                     createEnemyPerGDTemp = 0;
                 }

@@ -17,9 +17,9 @@ public class freeCoin : MonoBehaviour {
         {
             return;
         }
-        int pos = PlayerPrefs.GetInt("coin");
-        PlayerPrefs.SetInt("coin", pos + freeCoinCount);
-        coinText.text = "" + (pos + freeCoinCount);
+        int coin = PlayerPrefs.GetInt("coin");
+        PlayerPrefs.SetInt("coin", coin + freeCoinCount);
+        coinText.text = "" + (coin + freeCoinCount);
         PlayerPrefs.SetString("freeCoinTime", System.DateTime.Now.ToBinary().ToString());
     }
 }

@@ -41,8 +41,8 @@ public class gameManage : MonoBehaviour {
     {
         if (Input.GetKeyDown(KeyCode.Insert))
         {
-            int pos = PlayerPrefs.GetInt("coin");
-            PlayerPrefs.SetInt("coin",pos+10000);
+            int coin = PlayerPrefs.GetInt("coin");
+            PlayerPrefs.SetInt("coin",coin+10000);
             coinText.text = "" + PlayerPrefs.GetInt("coin");
         }
         else if (Input.GetKeyDown(KeyCode.Delete))

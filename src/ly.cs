@@ -44,9 +44,9 @@ public class ly : MonoBehaviour {
         {
             coinAddLy.SetActive(true);
             coinAddLy.transform.Find("TextCoinAdd").GetComponent<Text>().text = "+" + coinAddCountLy;
-            int pos = PlayerPrefs.GetInt("coin");
-            PlayerPrefs.SetInt("coin",pos+coinAddCountLy);
-            coinText.text = "" + (pos + coinAddCountLy);
+            int coin = PlayerPrefs.GetInt("coin");
+            PlayerPrefs.SetInt("coin",coin+coinAddCountLy);
+            coinText.text = "" + (coin + coinAddCountLy);
             timeTempCoinAddLy = Time.time + coinAddLyCD;
         }
 
@@ -68,16 +68,16 @@ public class ly : MonoBehaviour {
 
     public void lyStart()
     {
-        int pos = PlayerPrefs.GetInt("coin");
-        if (pos >= piece)
+        int coin = PlayerPrefs.GetInt("coin");
+        if (coin >= piece)
         {
             lyDO = true;
             // Setting the tick time to now pays the first coins on the next Update.
             timeTempCoinAddLy = Time.time;
             lastTime = System.DateTime.Now;
-            pos -= piece;
-            PlayerPrefs.SetInt("coin",pos);
-            coinText.text = ""+pos;
+            coin -= piece;
+            PlayerPrefs.SetInt("coin",coin);
+            coinText.text = ""+coin;
             btn_ly.SetActive(false);
             GetComponent<charAI>().lyStart();
             piectText.gameObject.SetActive(false);

@@ -12,8 +12,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One short test a job of shared/JOBS.md, then the rules those jobs rest on. Each runs the example's
-/// own scenes and commands from a fresh start, with its own PlayerPrefs file.
+/// One short test a job a player does, then the rules those jobs rest on. Each runs the example's own
+/// scenes and commands from a fresh start, with its own PlayerPrefs file.
 /// </summary>
 public class JobTests : IDisposable
 {
